@@ -1,0 +1,424 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace dalvador.bllForm.kelong
+{
+    public partial class bblOpZZDown : Form
+    {
+        /// <summary>
+        /// purl is the start address and pfildname the save folder; both must be set before the
+        /// form is shown, because Load starts the worker that reads them.
+        /// </summary>
+        public string purl;
+        public string pfildname;
+        Thread thread;
+        /// <summary>
+        /// Used with Invoke so the worker thread updates controls on the UI thread.
+        /// </summary>
+        public delegate void SetTitle(string t);
+        public delegate void SetTitle2(string t);  
+        public delegate string GetTitle();
+        public delegate void SetListBox(string v);
+        public delegate void SetprogressBar(bool b);  
+        public delegate void ClearListBox();
+
+        public bblOpZZDown()
+        {
+            InitializeComponent();
+        }
+
+        private void bblOpZZDown_Load(object sender, EventArgs e)
+        {
+            Thread.CurrentThread.IsBackground = true;
+            thread = new Thread(new ThreadStart(downHtmlUrl)); //下载网页方法   
+            thread.Start();
+        }
+
+        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            // The link text also holds the state: it reads "停止处理" while the worker runs and is
+            // replaced when the work ends, after which a click only closes.
+            if (linkLabel1.Text.Trim() == "停止处理")
+            {
+                // index.html is written only after every linked page is done, so aborting leaves
+                // no start page, as the caption warns.
+                if (MessageBox.Show("确认中断？", "中途中断进程将会导致首页不能下载", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                {
+                    thread.Abort();
+                    this.Close();
+                }
+            }
+            else
+            {
+                thread.Abort();
+                this.Close();
+            }
+        }
+
+
+        private void setTitle(string t) { labTitle.Text = t; }
+        private string getTitle() { return labTitle.Text; }
+        private void setListBox(string v)
+        {
+            listBox1.Items.Add(v);
+            // Selecting the last item keeps the newest resource in view.
+            listBox1.SelectedIndex = listBox1.Items.Count - 1;
+        }
+        private void setButtonText(string t) { linkLabel1.Text = t; }
+        private void setprogressBar(bool b) { progressBar1.Visible = b; }
+        private void clearListBox() { listBox1.Items.Clear(); }
+        private void setTitle2(string t) { labtj2.Text = t; }
+         
+        /// <summary>  
+        /// 功能:下载网页  
+        /// </summary>  
+        public void downHtmlUrl()
+        {
+            string URL = purl; //被下载的网页   
+            string savepath = this.pfildname + "\\index.html";//保存网页   
+            if (URL.IndexOf("http://") == -1) { URL = "http://" + URL; }
+            SetTitle d = new SetTitle(setTitle);
+            this.Invoke(d, "正在连接目标地址……");
+            //下载网页方法   
+            Stream streamResponse = null;
+            try
+            {
+                HttpWebRequest webrequest = (HttpWebRequest)WebRequest.Create(URL);
+                HttpWebResponse webresponse = (HttpWebResponse)webrequest.GetResponse();
+
+                SetTitle c = new SetTitle(setTitle);
+                this.Invoke(c, "准备读取数据：");  
+                streamResponse = webresponse.GetResponseStream(); //返回读取的主体内容   
+                
+                long readLength = webresponse.ContentLength; //读取的主体长度   
+                int bytesSize = 1024;//每次读取的字节长度   
+                byte[] byteArray = new byte[bytesSize + 1];//设置数据接受   
+                int bytesRead = 0;//初始化读取字节   
+                string strBuild = "";
+                //注意read方法会接受数据   
+                int num = 0;
+                while ((bytesRead = streamResponse.Read(byteArray, 0, bytesSize)) > 0)
+                {
+                    // Each chunk is decoded with the system default code page; only bytesRead
+                    // bytes of the buffer are used.
+                    strBuild += Encoding.Default.GetString(byteArray, 0, bytesRead);
+                    //每次实际获取的流的大小  
+                    num += bytesRead;
+                    // Progress is bytes read over Content-Length: 512 of 2048 bytes shows 25.
+                    double dou = (double)num / (double)readLength;
+                    dou = Math.Round(dou * 100);
+
+                    SetTitle c1 = new SetTitle(setTitle);
+                    this.Invoke(c1, "正在下载数据：" + dou.ToString() + "%");
+                }
+
+                SetTitle c2 = new SetTitle(setTitle);
+                this.Invoke(c2, "下载网页成功！正在处理图片资源：");
+
+                #region 获取图片链接
+                string regex = "";
+                regex = @"<img(?<Attributes1>[\s\S]*?)src=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.gif|\.jpg|\.jpeg|\.bmp|\.bmp|\.png))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
+                // Images, then css, then js are rewritten before links are scanned, so the link
+                // pattern runs on the already rewritten text.
+                machzzcl(regex, ref strBuild, "images");
+                #endregion
+
+                #region css
+                regex = @"<link(?<Attributes1>[\s\S]*?)href=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.css))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
+                SetTitle c3 = new SetTitle(setTitle);
+                this.Invoke(c3, "图片处理完成！正在处理css资源：");
+                machzzcl(regex, ref strBuild, "css"); 
+                #endregion
+
+                #region js
+                regex = @"<script(?<Attributes1>[\s\S]*?)src=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.js))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
+                SetTitle c4 = new SetTitle(setTitle);
+                this.Invoke(c4, "css处理完成！正在处理js资源：");
+                machzzcl(regex, ref strBuild, "js");  
+                #endregion
+
+                #region 分析首页链接，进行下载
+                regex = @"href=[\""\']((http://|\.\/|\/)?\w+(\.\w+)*(\/\w+(\.\w+)?)*(\/|\?\w*=\w*(&\w*=\w*)*)?)[\""\']";
+                Regex r = new Regex(regex);
+                MatchCollection c5 = r.Matches(strBuild.ToString());
+                int count = c5.Count;
+                num = 0;
+                IEnumerator ei = c5.GetEnumerator();
+                while (ei.MoveNext() && ei.Current != null)
+                {
+                    Match mch = (Match)ei.Current;
+                    // Linked pages go one level deep only: the overload does not follow their
+                    // links.
+                    downHtmlUrl(mch.Groups[1].Value);//匹配网页   
+                    // Uses the same save name as the overload, so the rewritten link points at the
+                    // file it wrote. Example: "/news/a.shtml" becomes "pages/_news_a.shtml.html".
+                    strBuild = strBuild.Replace(mch.Groups[1].Value, "pages/" + getUrlSaveName(mch.Groups[1].Value) + ".html");
+                    num++;
+                    double dou = (double)num / (double)count;
+                    dou = Math.Round(dou * 100);
+                    SetTitle2 c6 = new SetTitle2(setTitle2);
+                    this.Invoke(c6, "总进度：" + dou.ToString() + "%");
+                }
+                #endregion
+                // Always written as gb2312, whatever code page the page was decoded with.
+                System.IO.File.WriteAllText(savepath, strBuild.ToString(), Encoding.GetEncoding("gb2312"));
+                SetTitle c7 = new SetTitle(setTitle);
+                this.Invoke(c7, "全部处理完成！");
+                SetTitle c8 = new SetTitle(setButtonText);
+                this.Invoke(c8, "单击这里完成处理");
+                SetprogressBar c9 = new SetprogressBar(setprogressBar);
+                this.Invoke(c9, false);
+            }
+            catch (Exception ex)
+            {
+                // Invoke throws once the form has been closed; that is ignored here.
+                try
+                {
+                    SetTitle c3 = new SetTitle(setTitle);
+                    this.Invoke(c3, "下载网页操作失败！错误是：" + ex.Message);
+                    SetTitle c4 = new SetTitle(setButtonText);
+                    this.Invoke(c4, "单击这里结束处理");
+                    SetprogressBar c5 = new SetprogressBar(setprogressBar);
+                    this.Invoke(c5, false);
+                }
+                catch { }
+            }
+            finally
+            {
+                if (streamResponse != null)
+                {
+                    streamResponse.Close();
+                }
+            }
+        }
+
+        /// <summary>  
+        /// 功能:传入网页地址并下载网页  
+        /// </summary>  
+        /// <param name="URL">网页地址</param>  
+        public void downHtmlUrl(string URL)
+        {
+            // Cleared per page so the list shows only the resources of the current page.
+            this.Invoke(new ClearListBox(clearListBox));
+            // A failing page returns silently, so one bad link does not stop the others.
+            string savepath = this.pfildname + "\\pages";//保存网页   
+            if (!Directory.Exists(savepath)) { Directory.CreateDirectory(savepath); }
+            // The name comes from the address as it appears in the link, before it is resolved, to
+            // match the rewrite in the caller.
+            savepath = savepath + "\\" + getUrlSaveName(URL) + ".html";
+            if (URL.IndexOf("http://") == -1)
+            {
+                // Relative addresses are resolved against the start address, not the page that
+                // held the link.
+                Uri currentURL = new Uri(purl);
+                Uri fileNameURL = new Uri(currentURL, URL);
+                URL = fileNameURL.AbsoluteUri;
+            }
+            #region 下载网页
+
+            SetTitle d = new SetTitle(setTitle);
+            this.Invoke(d, "正在连接目标地址……");
+
+            Stream streamResponse = null;
+            try
+            {
+                HttpWebRequest webrequest = (HttpWebRequest)WebRequest.Create(URL);
+                HttpWebResponse webresponse = (HttpWebResponse)webrequest.GetResponse();
+
+                SetTitle c = new SetTitle(setTitle);
+                this.Invoke(c, "准备读取数据：");  
+                streamResponse = webresponse.GetResponseStream(); //返回读取的主体内容          
+                long readLength = webresponse.ContentLength; //读取的主体长度   
+                int bytesSize = 1024;//每次读取的字节长度   
+                byte[] byteArray = new byte[bytesSize + 1];//设置数据接受   
+                int bytesRead = 0;//初始化读取字节   
+                string strBuild = "";
+                //注意read方法会接受数据   
+                int num = 0;
+                while ((bytesRead = streamResponse.Read(byteArray, 0, bytesSize)) > 0)
+                {
+                    strBuild += Encoding.Default.GetString(byteArray, 0, bytesRead);
+                    //每次实际获取的流的大小  
+                    num += bytesRead;
+                    double dou = (double)num / (double)readLength;
+                    dou = Math.Round(dou * 100);
+
+                    SetTitle c1 = new SetTitle(setTitle);
+                    this.Invoke(c1, "正在下载数据：" + dou.ToString() + "%");
+                }
+
+
+                SetTitle c2 = new SetTitle(setTitle);
+                this.Invoke(c2, "下载网页成功！正在处理图片资源：");
+
+                #region 获取图片链接
+                string regex = "";
+                regex = @"<img(?<Attributes1>[\s\S]*?)src=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.gif|\.jpg|\.jpeg|\.bmp|\.bmp|\.png))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
+                // The "_" suffix makes downFileUrl place these folders under pages.
+                machzzcl(regex, ref strBuild, getUrlSaveName(URL)+"_images");
+                #endregion
+
+                #region css
+                regex = @"<link(?<Attributes1>[\s\S]*?)href=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.css))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
+                SetTitle c3 = new SetTitle(setTitle);
+                this.Invoke(c3, "图片处理完成！正在处理css资源：");
+                machzzcl(regex, ref strBuild, getUrlSaveName(URL) + "_css"); 
+                #endregion
+
+                #region js
+                regex = @"<script(?<Attributes1>[\s\S]*?)src=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.js))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
+                SetTitle c4 = new SetTitle(setTitle);
+                this.Invoke(c4, "css处理完成！正在处理js资源：");
+                machzzcl(regex, ref strBuild, getUrlSaveName(URL) + "_js");  
+                #endregion
+
+                System.IO.File.WriteAllText(savepath, strBuild.ToString(), Encoding.GetEncoding("gb2312"));
+
+            }
+            catch (Exception ex)
+            {
+                return;
+            }
+            finally
+            {
+                if (streamResponse != null)
+                {
+                    streamResponse.Close();
+                }
+            }
+            #endregion 下载网页
+        }
+
+        /// <summary>  
+        /// 功能:传入文件地址下载  
+        /// </summary>  
+        /// <param name="URL">文件地址</param>  
+        public void downFileUrl(string URL, string savetype)
+        {
+            string fileName;
+            if (URL.IndexOfAny(new char[] { '/', '\\' }) != -1)
+            {
+                fileName = URL.Substring(URL.LastIndexOfAny(new char[] { '/', '\\' }));
+            }
+            else
+            {
+                fileName = URL;
+            }
+            string savepath;
+            // A savetype containing "_" is a per-page folder under pages; "images", "css" and "js"
+            // sit directly in pfildname.
+            if (savetype.Contains("_")) savepath = this.pfildname + "\\"+"pages" +"\\"+ savetype;
+            else savepath = this.pfildname + "\\" + savetype;
+            if (!Directory.Exists(savepath)) { Directory.CreateDirectory(savepath); }
+            savepath = savepath + "\\" + fileName;
+            if (URL.IndexOf("http://") == -1)
+            {
+                Uri currentURL = new Uri(purl);
+                Uri fileNameURL = new Uri(currentURL, URL);
+                URL = fileNameURL.AbsoluteUri;
+            }
+            Stream streamResponse = null;
+            FileStream streamFile = null;
+            try
+            {
+                // Error statuses throw from GetResponse and end in the catch, so the resource is
+                // skipped.
+                HttpWebRequest webrequest = (HttpWebRequest)WebRequest.Create(URL);
+                HttpWebResponse webresponse = (HttpWebResponse)webrequest.GetResponse();
+                if (webresponse.StatusCode != HttpStatusCode.OK)
+                { return; }
+                streamResponse = webresponse.GetResponseStream(); //返回读取的主体内容   
+                long readLength = webresponse.ContentLength; //读取的主体长度   
+                streamFile = new FileStream(savepath, FileMode.OpenOrCreate, FileAccess.Write);
+                int bytesSize = 1024;//每次读取的字节长度   
+                byte[] byteArray = new byte[bytesSize + 1];//设置数据接受   
+                int bytesRead = 0;//初始化读取字节    
+                while ((bytesRead = streamResponse.Read(byteArray, 0, bytesSize)) > 0)
+                {
+                    streamFile.Write(byteArray, 0, bytesRead);
+                }
+            }
+            catch(Exception ex)
+            {
+                    return;
+            }
+            finally
+            {
+                if (streamResponse != null)
+                {
+                    streamResponse.Close();
+                }
+                if (streamFile != null)
+                {
+                    streamFile.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 正则替换相应的表达式
+        /// </summary>
+        public void machzzcl(string regex, ref string content,string savetype)
+        {
+            // Replaces each matched resource address in content with a local path under savetype
+            // and downloads the resource.
+            Regex r = new Regex(regex);
+            MatchCollection c = r.Matches(content.ToString());
+            int count = c.Count;
+            int num = 0;
+            GetTitle e = new GetTitle(getTitle);
+            // The current title is kept so progress is appended to it, as in "…css资源：40%".
+            string s = e.Invoke();
+
+            IEnumerator ei = c.GetEnumerator();
+            while (ei.MoveNext() && ei.Current != null)
+            {
+                Match mch = (Match)ei.Current;
+
+                string f;
+                // Unnamed groups are numbered before named ones, so group 5 is <picture> in all
+                // three patterns.
+                if (mch.Groups[5].Value.IndexOfAny(new char[] { '/', '\\' }) != -1)
+                {
+                    // Keeps only the part after the last separator: "img/a.gif" becomes "a.gif"
+                    // and is rewritten to "images/a.gif".
+                    f = mch.Groups[5].Value.Substring(mch.Groups[5].Value.LastIndexOfAny(new char[] { '/', '\\' }) + 1);
+                }
+                else
+                {
+                    f = mch.Groups[5].Value;  
+                }
+                // Replace changes every occurrence in content, and it happens before the download,
+                // so the link is rewritten even if the download fails.
+                content = content.Replace(mch.Groups[5].Value, savetype + "/" + f);
+                SetListBox r1 = new SetListBox(setListBox);
+                this.Invoke(r1, mch.Groups[5].Value);
+                downFileUrl(mch.Groups[5].Value, savetype);//下载资源
+                num++;
+                // count is at least 1 inside the loop, so there is no division by zero.
+                double dou = (double)num / (double)count;
+                dou = Math.Round(dou * 100);
+                SetTitle r2 = new SetTitle(setTitle);
+                this.Invoke(r2, s + dou.ToString() + "%");
+
+            }
+        }
+
+        /// <summary>
+        /// Flattens an address into a single file name by turning / : \ ? &amp; ; into '_'.
+        /// Example: "/news/a.shtml" becomes "_news_a.shtml".
+        /// </summary>
+        private string getUrlSaveName(string url)
+        { 
+            url = url.Replace('/','_').Replace(':','_').Replace('\\', '_').Replace('?','_').Replace('&','_').Replace(';','_');
+            return url;
+        }
+    }
+}
