@@ -49,6 +49,13 @@ namespace 本地静态网站图片调整 {
 		}
 
 		/// <summary>
+		/// 返回路径字符串对应的文件信息。
+		/// </summary>
+		public static System.IO.FileInfo AsPathString(this string 路径) {
+			return new System.IO.FileInfo(路径);
+		}
+
+		/// <summary>
 		/// 将 WebBrowser 当前显示的内容绘制为图像并返回。
 		/// </summary>
 		/// <param name="wb">一个初始化好的 WebBrowser 组件。</param>

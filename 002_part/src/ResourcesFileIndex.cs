@@ -48,4 +48,9 @@ namespace 本地静态网站图片调整
             }
         }
     }
+
+    //资源文件
+    public class ResourcesFile
+    {
+    }
 }

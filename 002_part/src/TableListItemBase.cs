@@ -2,13 +2,6 @@ using System.Windows.Forms;
 
 namespace 本地静态网站图片调整
 {
-    /// <summary>
-    /// The 序号 passed is the item's value at the moment of raising.
-    /// </summary>
-    public delegate void 列表项选定状态改变(int 序号, TableListItemBase item, bool 已选定);
-
-    public delegate void 列表项选取(int 序号, TableListItemBase item);
-
     //编辑列表项类
     public class TableListItemBase : UserControl
     {
