@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Common;
 using dalvador.bllForm.kelong;
+using 本地静态网站图片调整;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -81,7 +82,7 @@ public class DownloaderTests
                 catch (Exception) { }
             }
         }) { IsBackground = true }.Start();
-        string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        string folder = Center.获取临时文件路径();
         Directory.CreateDirectory(folder);
         try
         {

@@ -14,7 +14,7 @@ public class PartTests
 {
     static string NewFolder()
     {
-        string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        string folder = Center.获取临时文件路径();
         Directory.CreateDirectory(folder);
         return folder;
     }
