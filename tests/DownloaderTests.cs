@@ -40,50 +40,69 @@ public class DownloaderTests
     static bblOpZZDown Download(string url, string folder)
     {
         var frm = new bblOpZZDown { purl = url, pfildname = folder };
+        // Handles are made before Show: else Mono's LinkLabel may throw in Show when the work ends at once.
+        IntPtr handle = frm.Handle;
+        foreach (Control c in frm.Controls) handle = c.Handle;
         frm.Show();
         PumpUntil(() => Find(frm, "linkLabel1").Text != "停止处理", 60);
         return frm;
     }
 
+    static readonly byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
+
+    // Serves site over HTTP/1.0 on 127.0.0.1 at the returned address, one request at a time, until stopped.
+    static TcpListener Serve(Dictionary<string, byte[]> site, out string url)
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+        new Thread(() =>
+        {
+            try
+            {
+                while (true)
+                {
+                    using (var client = listener.AcceptTcpClient())
+                    {
+                        var stream = client.GetStream();
+                        var reader = new StreamReader(stream, Encoding.ASCII);
+                        string path = reader.ReadLine().Split(' ')[1];
+                        while (reader.ReadLine() != "") { }
+                        byte[] body;
+                        byte[] head = Encoding.ASCII.GetBytes(site.TryGetValue(path, out body)
+                            ? "HTTP/1.0 200 OK\r\nContent-Length: " + body.Length + "\r\n\r\n" : "HTTP/1.0 404 Not Found\r\n\r\n");
+                        stream.Write(head, 0, head.Length);
+                        if (body != null) stream.Write(body, 0, body.Length);
+                    }
+                }
+            }
+            catch (Exception) { }
+        }) { IsBackground = true }.Start();
+        return listener;
+    }
+
     [Fact]
     public void Download_saves_start_page_resources_and_linked_pages()
     {
-        var png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
+        // Multibyte text long enough to cross the 1024-byte reads, in the code page the page is read with.
+        string text = Encoding.Default.GetString(Encoding.Default.GetBytes(new string('中', 700)));
         var site = new Dictionary<string, byte[]>
         {
-            ["/"] = Encoding.UTF8.GetBytes("<html><head><link rel=\"stylesheet\" href=\"style.css\"><script src=\"app.js\"></script></head>"
-                + "<body><img src=\"img/a.png\"><a href=\"one.html\">1</a><a href=\"two.html\">2</a></body></html>"),
+            ["/"] = Encoding.Default.GetBytes("<html><head><link rel=\"stylesheet\" href=\"style.css\"><script src=\"app.js\"></script></head>"
+                + "<body><img src=\"a.png\"><img src=\"a.png\">" + text + "<a href=\"one.html\">1</a><a href=\"two.html\">two.html</a><a href=\"two.html\">2</a></body></html>"),
             ["/one.html"] = Encoding.UTF8.GetBytes("<html><body><img src=\"img/a.png\">one</body></html>"),
             ["/two.html"] = Encoding.UTF8.GetBytes("<html><body><img src=\"img/a.png\">two</body></html>"),
             ["/style.css"] = Encoding.UTF8.GetBytes("body{}"),
             ["/app.js"] = Encoding.UTF8.GetBytes("var x;"),
+            ["/a.png"] = png,
             ["/img/a.png"] = png,
         };
-        string url = "http://127.0.0.1:" + FreePort() + "/";
-        var listener = new HttpListener();
-        listener.Prefixes.Add(url);
-        listener.Start();
-        new Thread(() =>
-        {
-            while (listener.IsListening)
-            {
-                try
-                {
-                    var ctx = listener.GetContext();
-                    byte[] body;
-                    if (site.TryGetValue(ctx.Request.Url.AbsolutePath, out body))
-                    {
-                        ctx.Response.ContentLength64 = body.Length;
-                        ctx.Response.OutputStream.Write(body, 0, body.Length);
-                    }
-                    else ctx.Response.StatusCode = 404;
-                    ctx.Response.Close();
-                }
-                catch (Exception) { }
-            }
-        }) { IsBackground = true }.Start();
+        string url;
+        var listener = Serve(site, out url);
         string folder = Center.获取临时文件路径();
-        Directory.CreateDirectory(folder);
+        // A longer file left in the folder must not leave its tail behind.
+        Directory.CreateDirectory(Path.Combine(folder, "images"));
+        File.WriteAllBytes(Path.Combine(folder, "images", "a.png"), new byte[500]);
         try
         {
             var frm = Download(url, folder);
@@ -92,10 +111,10 @@ public class DownloaderTests
             frm.Close();
 
             string index = File.ReadAllText(Path.Combine(folder, "index.html"), Encoding.GetEncoding("gb2312"));
-            Assert.Contains("<img src=\"images/a.png\">", index);
+            Assert.Contains("<link rel=\"stylesheet\" href=\"css/style.css\">", index);
+            Assert.Contains("<img src=\"images/a.png\"><img src=\"images/a.png\">" + text + "<a href=\"pages/one.html.html\">1</a>", index);
+            Assert.Contains("<a href=\"pages/two.html.html\">two.html</a><a href=\"pages/two.html.html\">2</a>", index);
             Assert.Contains("<script src=\"js/app.js\">", index);
-            Assert.Contains("<a href=\"pages/one.html.html\">", index);
-            Assert.Contains("<a href=\"pages/two.html.html\">", index);
             Assert.Equal(png, File.ReadAllBytes(Path.Combine(folder, "images", "a.png")));
             Assert.Equal("body{}", File.ReadAllText(Path.Combine(folder, "css", "style.css")));
             Assert.True(File.Exists(Path.Combine(folder, "js", "app.js")));
@@ -109,7 +128,32 @@ public class DownloaderTests
         }
         finally
         {
-            listener.Close();
+            listener.Stop();
+            Directory.Delete(folder, true);
+        }
+    }
+
+    [Fact]
+    public void Download_of_an_address_without_scheme_resolves_resources_against_it()
+    {
+        string url;
+        var listener = Serve(new Dictionary<string, byte[]>
+        {
+            ["/"] = Encoding.UTF8.GetBytes("<html><body><img src=\"a.png\"></body></html>"),
+            ["/a.png"] = png,
+        }, out url);
+        string folder = Center.获取临时文件路径();
+        Directory.CreateDirectory(folder);
+        try
+        {
+            var frm = Download(url.Substring("http://".Length), folder);
+            Assert.Equal("全部处理完成！", Find(frm, "labTitle").Text);
+            frm.Close();
+            Assert.Equal(png, File.ReadAllBytes(Path.Combine(folder, "images", "a.png")));
+        }
+        finally
+        {
+            listener.Stop();
             Directory.Delete(folder, true);
         }
     }
@@ -121,6 +165,17 @@ public class DownloaderTests
         var frm = Download("http://127.0.0.1:" + FreePort() + "/", folder);
         Assert.StartsWith("下载网页操作失败！错误是：", Find(frm, "labTitle").Text);
         Assert.Equal("单击这里结束处理", Find(frm, "linkLabel1").Text);
+        frm.Close();
+
+        // An https address is asked of its own host: the connection is made, then fails here.
+        var tcp = new TcpListener(IPAddress.Loopback, 0);
+        tcp.Start();
+        bool connected = false;
+        tcp.BeginAcceptSocket(ar => { connected = true; tcp.EndAcceptSocket(ar).Close(); }, null);
+        frm = Download("https://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port + "/", folder);
+        tcp.Stop();
+        Assert.StartsWith("下载网页操作失败！错误是：", Find(frm, "labTitle").Text);
+        Assert.True(connected);
         frm.Close();
     }
 

@@ -36,8 +36,8 @@ namespace dalvador.bllForm.kelong
 
         private void bblOpZZDown_Load(object sender, EventArgs e)
         {
-            Thread.CurrentThread.IsBackground = true;
             thread = new Thread(new ThreadStart(downHtmlUrl)); //下载网页方法   
+            thread.IsBackground = true;
             thread.Start();
         }
 
@@ -83,7 +83,8 @@ namespace dalvador.bllForm.kelong
         {
             string URL = purl; //被下载的网页   
             string savepath = this.pfildname + "\\index.html";//保存网页   
-            if (URL.IndexOf("http://") == -1) { URL = "http://" + URL; }
+            // The completed address becomes purl, against which relative links are resolved.
+            if (URL.IndexOf("://") == -1) { URL = "http://" + URL; purl = URL; }
             SetTitle d = new SetTitle(setTitle);
             this.Invoke(d, "正在连接目标地址……");
             //下载网页方法   
@@ -100,15 +101,18 @@ namespace dalvador.bllForm.kelong
                 long readLength = webresponse.ContentLength; //读取的主体长度   
                 int bytesSize = 1024;//每次读取的字节长度   
                 byte[] byteArray = new byte[bytesSize + 1];//设置数据接受   
+                // One decoder for the whole page keeps a character split between chunks whole.
+                Decoder decoder = Encoding.Default.GetDecoder();
+                char[] charArray = new char[Encoding.Default.GetMaxCharCount(bytesSize)];
                 int bytesRead = 0;//初始化读取字节   
                 string strBuild = "";
                 //注意read方法会接受数据   
                 int num = 0;
                 while ((bytesRead = streamResponse.Read(byteArray, 0, bytesSize)) > 0)
                 {
-                    // Each chunk is decoded with the system default code page; only bytesRead
-                    // bytes of the buffer are used.
-                    strBuild += Encoding.Default.GetString(byteArray, 0, bytesRead);
+                    // Decoded with the system default code page; only bytesRead bytes of the
+                    // buffer are used.
+                    strBuild += new string(charArray, 0, decoder.GetChars(byteArray, 0, bytesRead, charArray, 0));
                     //每次实际获取的流的大小  
                     num += bytesRead;
                     // Progress is bytes read over Content-Length: 512 of 2048 bytes shows 25.
@@ -145,7 +149,8 @@ namespace dalvador.bllForm.kelong
                 #endregion
 
                 #region 分析首页链接，进行下载
-                regex = @"href=[\""\']((http://|\.\/|\/)?\w+(\.\w+)*(\/\w+(\.\w+)?)*(\/|\?\w*=\w*(&\w*=\w*)*)?)[\""\']";
+                // Only the href of an <a> tag is a page link; <link> hrefs are left alone.
+                regex = @"(?<=<a\s[^>]*)href=[\""\']((http://|\.\/|\/)?\w+(\.\w+)*(\/\w+(\.\w+)?)*(\/|\?\w*=\w*(&\w*=\w*)*)?)[\""\']";
                 Regex r = new Regex(regex);
                 MatchCollection c5 = r.Matches(strBuild.ToString());
                 int count = c5.Count;
@@ -159,7 +164,8 @@ namespace dalvador.bllForm.kelong
                     downHtmlUrl(mch.Groups[1].Value);//匹配网页   
                     // Uses the same save name as the overload, so the rewritten link points at the
                     // file it wrote. Example: "/news/a.shtml" becomes "pages/_news_a.shtml.html".
-                    strBuild = strBuild.Replace(mch.Groups[1].Value, "pages/" + getUrlSaveName(mch.Groups[1].Value) + ".html");
+                    // The whole href="…" is replaced, so other text and rewritten links are left alone.
+                    strBuild = strBuild.Replace(mch.Value, mch.Value.Substring(0, 6) + "pages/" + getUrlSaveName(mch.Groups[1].Value) + ".html" + mch.Value.Substring(mch.Value.Length - 1));
                     num++;
                     double dou = (double)num / (double)count;
                     dou = Math.Round(dou * 100);
@@ -238,13 +244,16 @@ namespace dalvador.bllForm.kelong
                 long readLength = webresponse.ContentLength; //读取的主体长度   
                 int bytesSize = 1024;//每次读取的字节长度   
                 byte[] byteArray = new byte[bytesSize + 1];//设置数据接受   
+                // One decoder for the whole page keeps a character split between chunks whole.
+                Decoder decoder = Encoding.Default.GetDecoder();
+                char[] charArray = new char[Encoding.Default.GetMaxCharCount(bytesSize)];
                 int bytesRead = 0;//初始化读取字节   
                 string strBuild = "";
                 //注意read方法会接受数据   
                 int num = 0;
                 while ((bytesRead = streamResponse.Read(byteArray, 0, bytesSize)) > 0)
                 {
-                    strBuild += Encoding.Default.GetString(byteArray, 0, bytesRead);
+                    strBuild += new string(charArray, 0, decoder.GetChars(byteArray, 0, bytesRead, charArray, 0));
                     //每次实际获取的流的大小  
                     num += bytesRead;
                     double dou = (double)num / (double)readLength;
@@ -333,10 +342,10 @@ namespace dalvador.bllForm.kelong
                 HttpWebRequest webrequest = (HttpWebRequest)WebRequest.Create(URL);
                 HttpWebResponse webresponse = (HttpWebResponse)webrequest.GetResponse();
                 if (webresponse.StatusCode != HttpStatusCode.OK)
-                { return; }
+                { webresponse.Close(); return; }
                 streamResponse = webresponse.GetResponseStream(); //返回读取的主体内容   
                 long readLength = webresponse.ContentLength; //读取的主体长度   
-                streamFile = new FileStream(savepath, FileMode.OpenOrCreate, FileAccess.Write);
+                streamFile = new FileStream(savepath, FileMode.Create, FileAccess.Write);
                 int bytesSize = 1024;//每次读取的字节长度   
                 byte[] byteArray = new byte[bytesSize + 1];//设置数据接受   
                 int bytesRead = 0;//初始化读取字节    
@@ -375,7 +384,7 @@ namespace dalvador.bllForm.kelong
             int num = 0;
             GetTitle e = new GetTitle(getTitle);
             // The current title is kept so progress is appended to it, as in "…css资源：40%".
-            string s = e.Invoke();
+            string s = (string)this.Invoke(e);
 
             IEnumerator ei = c.GetEnumerator();
             while (ei.MoveNext() && ei.Current != null)
@@ -395,9 +404,11 @@ namespace dalvador.bllForm.kelong
                 {
                     f = mch.Groups[5].Value;  
                 }
-                // Replace changes every occurrence in content, and it happens before the download,
-                // so the link is rewritten even if the download fails.
-                content = content.Replace(mch.Groups[5].Value, savetype + "/" + f);
+                // Replace changes every occurrence of the matched tag in content, and it happens
+                // before the download, so the link is rewritten even if the download fails. Only
+                // the address inside the tag is rewritten, so a rewritten tag is not matched again.
+                int 位置 = mch.Groups[5].Index - mch.Index;
+                content = content.Replace(mch.Value, mch.Value.Remove(位置, mch.Groups[5].Length).Insert(位置, savetype + "/" + f));
                 SetListBox r1 = new SetListBox(setListBox);
                 this.Invoke(r1, mch.Groups[5].Value);
                 downFileUrl(mch.Groups[5].Value, savetype);//下载资源
