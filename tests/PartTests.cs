@@ -78,6 +78,7 @@ public class PartTests
         Assert.Equal(new Size(200, 200), source.缩放图像(200, 200, 缩放方式.保持长宽比并留白).Size);
         Assert.Equal(new Size(200, 200), source.缩放图像(200, 200, 缩放方式.强制裁剪).Size);
         Assert.Equal(new Size(200, 150), source.缩放图像(200, 200, 缩放方式.保持长宽比).Size);
+        Assert.Equal(new Size(400, 150), source.缩放图像(0, 150, 缩放方式.保持长宽比并留白).Size);
         string path = Path.Combine(NewFolder(), "out.png");
         source.保存为JPG文件(path, 75L);
         Assert.Equal(ImageFormat.Jpeg.Guid, Image.FromFile(path).RawFormat.Guid);

@@ -103,8 +103,8 @@ namespace 本地静态网站图片调整
             if (缩放方式 == 缩放方式.保持长宽比并留白)
             {
                 // The padded mode draws the scaled image onto a canvas of the requested size, not
-                // of the scaled size.
-                image = 缩放图像并留白(图像, new Size(指定宽度, 指定高度), 缩放尺寸, 插值算法, 平滑模式, 合成质量);
+                // of the scaled size; a zero request keeps the original width or height.
+                image = 缩放图像并留白(图像, new Size(指定宽度 == 0 ? 图像.Width : 指定宽度, 指定高度 == 0 ? 图像.Height : 指定高度), 缩放尺寸, 插值算法, 平滑模式, 合成质量);
             }
             else
             {
@@ -121,7 +121,10 @@ namespace 本地静态网站图片调整
                 int 裁剪高度 = 指定高度 == 0 ? 图像.Height : 指定高度;
                 // Centred crop, using integer division. Example: a 266x200 image cropped to
                 // 200x200 starts at x = 133 - 100 = 33, y = 0.
-                image = 剪裁图像(image, new Point(image.Width / 2 - 裁剪宽度 / 2, image.Height / 2 - 裁剪高度 / 2), new Size(裁剪宽度, 裁剪高度));
+                using (Image 缩放结果 = image)
+                {
+                    image = 剪裁图像(缩放结果, new Point(缩放结果.Width / 2 - 裁剪宽度 / 2, 缩放结果.Height / 2 - 裁剪高度 / 2), new Size(裁剪宽度, 裁剪高度));
+                }
             }
             return image;
         }
@@ -135,6 +138,7 @@ namespace 本地静态网站图片调整
             // The whole source rectangle is mapped onto the whole target, so any aspect change
             // happens here as a stretch.
             g.DrawImage(图像, new Rectangle(0, 0, 缩放尺寸.Width, 缩放尺寸.Height), new Rectangle(0, 0, 图像.Width, 图像.Height), GraphicsUnit.Pixel);
+            g.Dispose();
             return bmp;
         }
         public static Image 缩放图像并留白(this Image 图像, Size 图像尺寸, Size 缩放尺寸, System.Drawing.Drawing2D.InterpolationMode 插值算法, System.Drawing.Drawing2D.SmoothingMode 平滑模式, System.Drawing.Drawing2D.CompositingQuality 合成质量)
@@ -146,7 +150,11 @@ namespace 本地静态网站图片调整
             g.CompositingQuality = 合成质量;
             // The scaled image is centred. Example: 200x150 on a 200x200 canvas is drawn at y =
             // 100 - 75 = 25, leaving 25-pixel bands above and below.
-            g.DrawImage(缩放图像(图像, 缩放尺寸, 插值算法, 平滑模式, 合成质量), new Rectangle(图像尺寸.Width / 2 - 缩放尺寸.Width / 2, 图像尺寸.Height / 2 - 缩放尺寸.Height / 2, 缩放尺寸.Width, 缩放尺寸.Height), new Rectangle(0, 0, 缩放尺寸.Width, 缩放尺寸.Height), GraphicsUnit.Pixel);
+            using (Image 缩放结果 = 缩放图像(图像, 缩放尺寸, 插值算法, 平滑模式, 合成质量))
+            {
+                g.DrawImage(缩放结果, new Rectangle(图像尺寸.Width / 2 - 缩放尺寸.Width / 2, 图像尺寸.Height / 2 - 缩放尺寸.Height / 2, 缩放尺寸.Width, 缩放尺寸.Height), new Rectangle(0, 0, 缩放尺寸.Width, 缩放尺寸.Height), GraphicsUnit.Pixel);
+            }
+            g.Dispose();
             return bmp;
         }
 
@@ -157,6 +165,7 @@ namespace 本地静态网站图片调整
             Bitmap bmp = new Bitmap(剪裁尺寸.Width, 剪裁尺寸.Height);
             Graphics g = Graphics.FromImage(bmp);
             g.DrawImage(图像, new Rectangle(0, 0, 剪裁尺寸.Width, 剪裁尺寸.Height), new Rectangle(起始坐标.X, 起始坐标.Y, 剪裁尺寸.Width, 剪裁尺寸.Height), GraphicsUnit.Pixel);
+            g.Dispose();
             return bmp;
         }
 
