@@ -61,6 +61,7 @@ namespace 本地静态网站图片调整
                 // overwrites the entry.
                 Center.临时文件映射字典[item] = 临时位置; //保存好位置映射
                 图像列表.Images.Add(缩略图.缩放图像(IconSize, IconSize, 缩放方式.保持长宽比并留白, InterpolationMode.Low, SmoothingMode.HighSpeed, CompositingQuality.HighSpeed));
+                缩略图.Dispose();
                 // i++ must follow the Images.Add above so each item's image index points at its
                 // own thumbnail.
                 列表.Items.Add(Path.GetFileName(item), i++);
@@ -104,6 +105,7 @@ namespace 本地静态网站图片调整
                 }
                 Center.临时文件映射字典[item] = 临时位置; //保存好位置映射
                 图像列表.Images.Add(缩略图.缩放图像(IconSize, IconSize, 缩放方式.保持长宽比并留白, InterpolationMode.Low, SmoothingMode.HighSpeed, CompositingQuality.HighSpeed));
+                缩略图.Dispose();
                 列表.Items.Add(Path.GetFileName(item), i++);
             }
             列表.Enabled = true;

@@ -75,10 +75,9 @@ namespace 本地静态网站图片调整 {
 				// laid out before drawing. The resize stays in effect after the call.
 				wb.Height = 整页尺寸.Height + 整页尺寸.Y;
 				wb.Width = 整页尺寸.Width + 整页尺寸.X;
-				// The bitmap uses the body size without the offset, while drawing targets the body
-				// rectangle.
-				System.Drawing.Bitmap 图像 = new System.Drawing.Bitmap(整页尺寸.Width, 整页尺寸.Height);
-				wb.DrawToBitmap(图像, 整页尺寸);
+				// The bitmap takes the resized control whole, offset included.
+				System.Drawing.Bitmap 图像 = new System.Drawing.Bitmap(wb.Width, wb.Height);
+				wb.DrawToBitmap(图像, new System.Drawing.Rectangle(0, 0, wb.Width, wb.Height));
 				return 图像;
 			}
 		}
@@ -114,8 +113,9 @@ namespace 本地静态网站图片调整 {
 			// An "http" prefix also matches https. Anything else is treated as a local path and
 			// copied.
 			if (文件路径.ToLower().StartsWith("http")) {
-				wc = new System.Net.WebClient();
-				wc.DownloadFile(文件路径, 临时文件路径);
+				using (wc = new System.Net.WebClient()) {
+					wc.DownloadFile(文件路径, 临时文件路径);
+				}
 			} else {
 				System.IO.File.Copy(文件路径, 临时文件路径);
 			}
@@ -198,9 +198,9 @@ namespace 本地静态网站图片调整 {
 		}
 		public static void 序列化对象为XML文件(object 对象, string 路径) {
 			System.Xml.Serialization.XmlSerializer 序列化器 = new System.Xml.Serialization.XmlSerializer(对象.GetType());
-			System.IO.Stream 流 = new System.IO.FileStream(路径, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite);
-			序列化器.Serialize(流, 对象);
-			流.Close();
+			using (System.IO.Stream 流 = new System.IO.FileStream(路径, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite)) {
+				序列化器.Serialize(流, 对象);
+			}
 		}
 		public static void 提示(this Exception e) {
 			System.Windows.Forms.MessageBox.Show(e.Message, "发生异常", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);

@@ -19,6 +19,7 @@ namespace Common
             _form.Opacity = 0;
             _form.Show();
             _timer.Start();
+            _timer.Tick -= new EventHandler(_timer_Tick);
             _timer.Tick += new EventHandler(_timer_Tick);
         }
 
@@ -43,6 +44,7 @@ namespace Common
             dou = -0.2;
             _form = form;
             _timer.Start();
+            _timer.Tick -= new EventHandler(_timer_Tick);
             _timer.Tick += new EventHandler(_timer_Tick);
         }
     }
