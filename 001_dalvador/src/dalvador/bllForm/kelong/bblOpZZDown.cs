@@ -165,7 +165,8 @@ namespace dalvador.bllForm.kelong
                     // Uses the same save name as the overload, so the rewritten link points at the
                     // file it wrote. Example: "/news/a.shtml" becomes "pages/_news_a.shtml.html".
                     // The whole href="…" is replaced, so other text and rewritten links are left alone.
-                    strBuild = strBuild.Replace(mch.Value, mch.Value.Substring(0, 6) + "pages/" + getUrlSaveName(mch.Groups[1].Value) + ".html" + mch.Value.Substring(mch.Value.Length - 1));
+                    int 位置 = mch.Groups[1].Index - mch.Index;
+                    strBuild = strBuild.Replace(mch.Value, mch.Value.Remove(位置, mch.Groups[1].Length).Insert(位置, "pages/" + getUrlSaveName(mch.Groups[1].Value) + ".html"));
                     num++;
                     double dou = (double)num / (double)count;
                     dou = Math.Round(dou * 100);
