@@ -39,7 +39,7 @@ public class DownloaderTests
     // Shows the progress window for url and folder and waits until the work ends.
     static bblOpZZDown Download(string url, string folder)
     {
-        var frm = new bblOpZZDown { purl = url, pfildname = folder };
+        var frm = new bblOpZZDown { purl = url, pfoldername = folder };
         // Handles are made before Show: else Mono's LinkLabel may throw in Show when the work ends at once.
         IntPtr handle = frm.Handle;
         foreach (Control c in frm.Controls) handle = c.Handle;

@@ -4,17 +4,17 @@ using System.Windows.Forms;
 namespace Common
 {
     /// <summary>
-    /// Fades a form in or out by stepping its opacity from a timer; dou is the step per tick, 0.2
+    /// Fades a form in or out by stepping its opacity from a timer; _step is the step per tick, 0.2
     /// to fade in and -0.2 to fade out.
     /// </summary>
     public class Form_Show
     {
         Timer _timer = new Timer();
-        Form _form = new Form();
-        double dou;
+        Form _form;
+        double _step;
         public void Get_Show(Form form)
         {
-            dou = 0.2;
+            _step = 0.2;
             _form = form;
             _form.Opacity = 0;
             _form.Show();
@@ -25,7 +25,7 @@ namespace Common
 
         private void _timer_Tick(object sender, EventArgs e)
         {
-            _form.Opacity += dou;
+            _form.Opacity += _step;
             // Full opacity ends a fade-in; zero ends a fade-out and also closes the form.
             if (_form.Opacity == 1)
             {
@@ -41,7 +41,7 @@ namespace Common
         }
         public void Get_Close(Form form)
         {
-            dou = -0.2;
+            _step = -0.2;
             _form = form;
             _timer.Start();
             _timer.Tick -= new EventHandler(_timer_Tick);

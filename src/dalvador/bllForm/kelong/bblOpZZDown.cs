@@ -13,17 +13,16 @@ namespace dalvador.bllForm.kelong
     public partial class bblOpZZDown : Form
     {
         /// <summary>
-        /// purl is the start address and pfildname the save folder; both must be set before the
+        /// purl is the start address and pfoldername the save folder; both must be set before the
         /// form is shown, because Load starts the worker that reads them.
         /// </summary>
         public string purl;
-        public string pfildname;
+        public string pfoldername;
         Thread thread;
         /// <summary>
         /// Used with Invoke so the worker thread updates controls on the UI thread.
         /// </summary>
         public delegate void SetTitle(string t);
-        public delegate void SetTitle2(string t);  
         public delegate string GetTitle();
         public delegate void SetListBox(string v);
         public delegate void SetprogressBar(bool b);  
@@ -82,11 +81,10 @@ namespace dalvador.bllForm.kelong
         public void downHtmlUrl()
         {
             string URL = purl; //被下载的网页   
-            string savepath = this.pfildname + "\\index.html";//保存网页   
+            string savepath = this.pfoldername + "\\index.html";//保存网页   
             // The completed address becomes purl, against which relative links are resolved.
             if (URL.IndexOf("://") == -1) { URL = "http://" + URL; purl = URL; }
-            SetTitle d = new SetTitle(setTitle);
-            this.Invoke(d, "正在连接目标地址……");
+            this.Invoke(new SetTitle(setTitle), "正在连接目标地址……");
             //下载网页方法   
             Stream streamResponse = null;
             try
@@ -94,8 +92,7 @@ namespace dalvador.bllForm.kelong
                 HttpWebRequest webrequest = (HttpWebRequest)WebRequest.Create(URL);
                 HttpWebResponse webresponse = (HttpWebResponse)webrequest.GetResponse();
 
-                SetTitle c = new SetTitle(setTitle);
-                this.Invoke(c, "准备读取数据：");  
+                this.Invoke(new SetTitle(setTitle), "准备读取数据：");  
                 streamResponse = webresponse.GetResponseStream(); //返回读取的主体内容   
                 
                 long readLength = webresponse.ContentLength; //读取的主体长度   
@@ -116,46 +113,41 @@ namespace dalvador.bllForm.kelong
                     //每次实际获取的流的大小  
                     num += bytesRead;
                     // Progress is bytes read over Content-Length: 512 of 2048 bytes shows 25.
-                    double dou = (double)num / (double)readLength;
-                    dou = Math.Round(dou * 100);
+                    double percent = (double)num / readLength;
+                    percent = Math.Round(percent * 100);
 
-                    SetTitle c1 = new SetTitle(setTitle);
-                    this.Invoke(c1, "正在下载数据：" + dou.ToString() + "%");
+                    this.Invoke(new SetTitle(setTitle), "正在下载数据：" + percent.ToString() + "%");
                 }
 
-                SetTitle c2 = new SetTitle(setTitle);
-                this.Invoke(c2, "下载网页成功！正在处理图片资源：");
+                this.Invoke(new SetTitle(setTitle), "下载网页成功！正在处理图片资源：");
 
                 #region 获取图片链接
-                string regex = "";
-                regex = @"<img(?<Attributes1>[\s\S]*?)src=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.gif|\.jpg|\.jpeg|\.bmp|\.bmp|\.png))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
+                string regex = @"<img(?<Attributes1>[\s\S]*?)src=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.gif|\.jpg|\.jpeg|\.bmp|\.png))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
                 // Images, then css, then js are rewritten before links are scanned, so the link
                 // pattern runs on the already rewritten text.
-                machzzcl(regex, ref strBuild, "images");
+                downMatchedResources(regex, ref strBuild, "images");
                 #endregion
 
                 #region css
                 regex = @"<link(?<Attributes1>[\s\S]*?)href=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.css))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
-                SetTitle c3 = new SetTitle(setTitle);
-                this.Invoke(c3, "图片处理完成！正在处理css资源：");
-                machzzcl(regex, ref strBuild, "css"); 
+                this.Invoke(new SetTitle(setTitle), "图片处理完成！正在处理css资源：");
+                downMatchedResources(regex, ref strBuild, "css"); 
                 #endregion
 
                 #region js
                 regex = @"<script(?<Attributes1>[\s\S]*?)src=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.js))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
-                SetTitle c4 = new SetTitle(setTitle);
-                this.Invoke(c4, "css处理完成！正在处理js资源：");
-                machzzcl(regex, ref strBuild, "js");  
+                this.Invoke(new SetTitle(setTitle), "css处理完成！正在处理js资源：");
+                downMatchedResources(regex, ref strBuild, "js");  
                 #endregion
 
                 #region 分析首页链接，进行下载
                 // Only the href of an <a> tag is a page link; <link> hrefs are left alone.
                 regex = @"(?<=<a\s[^>]*)href=[\""\']((http://|\.\/|\/)?\w+(\.\w+)*(\/\w+(\.\w+)?)*(\/|\?\w*=\w*(&\w*=\w*)*)?)[\""\']";
                 Regex r = new Regex(regex);
-                MatchCollection c5 = r.Matches(strBuild.ToString());
-                int count = c5.Count;
+                MatchCollection links = r.Matches(strBuild);
+                int count = links.Count;
                 num = 0;
-                IEnumerator ei = c5.GetEnumerator();
+                IEnumerator ei = links.GetEnumerator();
                 while (ei.MoveNext() && ei.Current != null)
                 {
                     Match mch = (Match)ei.Current;
@@ -165,35 +157,28 @@ namespace dalvador.bllForm.kelong
                     // Uses the same save name as the overload, so the rewritten link points at the
                     // file it wrote. Example: "/news/a.shtml" becomes "pages/_news_a.shtml.html".
                     // The whole href="…" is replaced, so other text and rewritten links are left alone.
-                    int 位置 = mch.Groups[1].Index - mch.Index;
-                    strBuild = strBuild.Replace(mch.Value, mch.Value.Remove(位置, mch.Groups[1].Length).Insert(位置, "pages/" + getUrlSaveName(mch.Groups[1].Value) + ".html"));
+                    int offset = mch.Groups[1].Index - mch.Index;
+                    strBuild = strBuild.Replace(mch.Value, mch.Value.Remove(offset, mch.Groups[1].Length).Insert(offset, "pages/" + getUrlSaveName(mch.Groups[1].Value) + ".html"));
                     num++;
-                    double dou = (double)num / (double)count;
-                    dou = Math.Round(dou * 100);
-                    SetTitle2 c6 = new SetTitle2(setTitle2);
-                    this.Invoke(c6, "总进度：" + dou.ToString() + "%");
+                    double percent = (double)num / count;
+                    percent = Math.Round(percent * 100);
+                    this.Invoke(new SetTitle(setTitle2), "总进度：" + percent.ToString() + "%");
                 }
                 #endregion
                 // Always written as gb2312, whatever code page the page was decoded with.
-                System.IO.File.WriteAllText(savepath, strBuild.ToString(), Encoding.GetEncoding("gb2312"));
-                SetTitle c7 = new SetTitle(setTitle);
-                this.Invoke(c7, "全部处理完成！");
-                SetTitle c8 = new SetTitle(setButtonText);
-                this.Invoke(c8, "单击这里完成处理");
-                SetprogressBar c9 = new SetprogressBar(setprogressBar);
-                this.Invoke(c9, false);
+                System.IO.File.WriteAllText(savepath, strBuild, Encoding.GetEncoding("gb2312"));
+                this.Invoke(new SetTitle(setTitle), "全部处理完成！");
+                this.Invoke(new SetTitle(setButtonText), "单击这里完成处理");
+                this.Invoke(new SetprogressBar(setprogressBar), false);
             }
             catch (Exception ex)
             {
                 // Invoke throws once the form has been closed; that is ignored here.
                 try
                 {
-                    SetTitle c3 = new SetTitle(setTitle);
-                    this.Invoke(c3, "下载网页操作失败！错误是：" + ex.Message);
-                    SetTitle c4 = new SetTitle(setButtonText);
-                    this.Invoke(c4, "单击这里结束处理");
-                    SetprogressBar c5 = new SetprogressBar(setprogressBar);
-                    this.Invoke(c5, false);
+                    this.Invoke(new SetTitle(setTitle), "下载网页操作失败！错误是：" + ex.Message);
+                    this.Invoke(new SetTitle(setButtonText), "单击这里结束处理");
+                    this.Invoke(new SetprogressBar(setprogressBar), false);
                 }
                 catch { }
             }
@@ -215,7 +200,7 @@ namespace dalvador.bllForm.kelong
             // Cleared per page so the list shows only the resources of the current page.
             this.Invoke(new ClearListBox(clearListBox));
             // A failing page returns silently, so one bad link does not stop the others.
-            string savepath = this.pfildname + "\\pages";//保存网页   
+            string savepath = this.pfoldername + "\\pages";//保存网页   
             if (!Directory.Exists(savepath)) { Directory.CreateDirectory(savepath); }
             // The name comes from the address as it appears in the link, before it is resolved, to
             // match the rewrite in the caller.
@@ -230,8 +215,7 @@ namespace dalvador.bllForm.kelong
             }
             #region 下载网页
 
-            SetTitle d = new SetTitle(setTitle);
-            this.Invoke(d, "正在连接目标地址……");
+            this.Invoke(new SetTitle(setTitle), "正在连接目标地址……");
 
             Stream streamResponse = null;
             try
@@ -239,8 +223,7 @@ namespace dalvador.bllForm.kelong
                 HttpWebRequest webrequest = (HttpWebRequest)WebRequest.Create(URL);
                 HttpWebResponse webresponse = (HttpWebResponse)webrequest.GetResponse();
 
-                SetTitle c = new SetTitle(setTitle);
-                this.Invoke(c, "准备读取数据：");  
+                this.Invoke(new SetTitle(setTitle), "准备读取数据：");  
                 streamResponse = webresponse.GetResponseStream(); //返回读取的主体内容          
                 long readLength = webresponse.ContentLength; //读取的主体长度   
                 int bytesSize = 1024;//每次读取的字节长度   
@@ -257,42 +240,37 @@ namespace dalvador.bllForm.kelong
                     strBuild += new string(charArray, 0, decoder.GetChars(byteArray, 0, bytesRead, charArray, 0));
                     //每次实际获取的流的大小  
                     num += bytesRead;
-                    double dou = (double)num / (double)readLength;
-                    dou = Math.Round(dou * 100);
+                    double percent = (double)num / readLength;
+                    percent = Math.Round(percent * 100);
 
-                    SetTitle c1 = new SetTitle(setTitle);
-                    this.Invoke(c1, "正在下载数据：" + dou.ToString() + "%");
+                    this.Invoke(new SetTitle(setTitle), "正在下载数据：" + percent.ToString() + "%");
                 }
 
 
-                SetTitle c2 = new SetTitle(setTitle);
-                this.Invoke(c2, "下载网页成功！正在处理图片资源：");
+                this.Invoke(new SetTitle(setTitle), "下载网页成功！正在处理图片资源：");
 
                 #region 获取图片链接
-                string regex = "";
-                regex = @"<img(?<Attributes1>[\s\S]*?)src=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.gif|\.jpg|\.jpeg|\.bmp|\.bmp|\.png))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
+                string regex = @"<img(?<Attributes1>[\s\S]*?)src=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.gif|\.jpg|\.jpeg|\.bmp|\.png))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
                 // The "_" suffix makes downFileUrl place these folders under pages.
-                machzzcl(regex, ref strBuild, getUrlSaveName(URL)+"_images");
+                downMatchedResources(regex, ref strBuild, getUrlSaveName(URL)+"_images");
                 #endregion
 
                 #region css
                 regex = @"<link(?<Attributes1>[\s\S]*?)href=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.css))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
-                SetTitle c3 = new SetTitle(setTitle);
-                this.Invoke(c3, "图片处理完成！正在处理css资源：");
-                machzzcl(regex, ref strBuild, getUrlSaveName(URL) + "_css"); 
+                this.Invoke(new SetTitle(setTitle), "图片处理完成！正在处理css资源：");
+                downMatchedResources(regex, ref strBuild, getUrlSaveName(URL) + "_css"); 
                 #endregion
 
                 #region js
                 regex = @"<script(?<Attributes1>[\s\S]*?)src=(""{1}|'{1}|)(?<picture>[^\[^>]*?(\.js))(""{1}|'{1}|)(?<Attributes2>[\s\S]*?)>";
-                SetTitle c4 = new SetTitle(setTitle);
-                this.Invoke(c4, "css处理完成！正在处理js资源：");
-                machzzcl(regex, ref strBuild, getUrlSaveName(URL) + "_js");  
+                this.Invoke(new SetTitle(setTitle), "css处理完成！正在处理js资源：");
+                downMatchedResources(regex, ref strBuild, getUrlSaveName(URL) + "_js");  
                 #endregion
 
-                System.IO.File.WriteAllText(savepath, strBuild.ToString(), Encoding.GetEncoding("gb2312"));
+                System.IO.File.WriteAllText(savepath, strBuild, Encoding.GetEncoding("gb2312"));
 
             }
-            catch (Exception ex)
+            catch
             {
                 return;
             }
@@ -323,9 +301,9 @@ namespace dalvador.bllForm.kelong
             }
             string savepath;
             // A savetype containing "_" is a per-page folder under pages; "images", "css" and "js"
-            // sit directly in pfildname.
-            if (savetype.Contains("_")) savepath = this.pfildname + "\\"+"pages" +"\\"+ savetype;
-            else savepath = this.pfildname + "\\" + savetype;
+            // sit directly in pfoldername.
+            if (savetype.Contains("_")) savepath = this.pfoldername + "\\"+"pages" +"\\"+ savetype;
+            else savepath = this.pfoldername + "\\" + savetype;
             if (!Directory.Exists(savepath)) { Directory.CreateDirectory(savepath); }
             savepath = savepath + "\\" + fileName;
             if (URL.IndexOf("http://") == -1)
@@ -355,9 +333,9 @@ namespace dalvador.bllForm.kelong
                     streamFile.Write(byteArray, 0, bytesRead);
                 }
             }
-            catch(Exception ex)
+            catch
             {
-                    return;
+                return;
             }
             finally
             {
@@ -375,50 +353,47 @@ namespace dalvador.bllForm.kelong
         /// <summary>
         /// 正则替换相应的表达式
         /// </summary>
-        public void machzzcl(string regex, ref string content,string savetype)
+        public void downMatchedResources(string regex, ref string content,string savetype)
         {
             // Replaces each matched resource address in content with a local path under savetype
             // and downloads the resource.
             Regex r = new Regex(regex);
-            MatchCollection c = r.Matches(content.ToString());
+            MatchCollection c = r.Matches(content);
             int count = c.Count;
             int num = 0;
-            GetTitle e = new GetTitle(getTitle);
             // The current title is kept so progress is appended to it, as in "…css资源：40%".
-            string s = (string)this.Invoke(e);
+            string title = (string)this.Invoke(new GetTitle(getTitle));
 
             IEnumerator ei = c.GetEnumerator();
             while (ei.MoveNext() && ei.Current != null)
             {
                 Match mch = (Match)ei.Current;
 
-                string f;
+                string fileName;
                 // Unnamed groups are numbered before named ones, so group 5 is <picture> in all
                 // three patterns.
                 if (mch.Groups[5].Value.IndexOfAny(new char[] { '/', '\\' }) != -1)
                 {
                     // Keeps only the part after the last separator: "img/a.gif" becomes "a.gif"
                     // and is rewritten to "images/a.gif".
-                    f = mch.Groups[5].Value.Substring(mch.Groups[5].Value.LastIndexOfAny(new char[] { '/', '\\' }) + 1);
+                    fileName = mch.Groups[5].Value.Substring(mch.Groups[5].Value.LastIndexOfAny(new char[] { '/', '\\' }) + 1);
                 }
                 else
                 {
-                    f = mch.Groups[5].Value;  
+                    fileName = mch.Groups[5].Value;  
                 }
                 // Replace changes every occurrence of the matched tag in content, and it happens
                 // before the download, so the link is rewritten even if the download fails. Only
                 // the address inside the tag is rewritten, so a rewritten tag is not matched again.
-                int 位置 = mch.Groups[5].Index - mch.Index;
-                content = content.Replace(mch.Value, mch.Value.Remove(位置, mch.Groups[5].Length).Insert(位置, savetype + "/" + f));
-                SetListBox r1 = new SetListBox(setListBox);
-                this.Invoke(r1, mch.Groups[5].Value);
+                int offset = mch.Groups[5].Index - mch.Index;
+                content = content.Replace(mch.Value, mch.Value.Remove(offset, mch.Groups[5].Length).Insert(offset, savetype + "/" + fileName));
+                this.Invoke(new SetListBox(setListBox), mch.Groups[5].Value);
                 downFileUrl(mch.Groups[5].Value, savetype);//下载资源
                 num++;
                 // count is at least 1 inside the loop, so there is no division by zero.
-                double dou = (double)num / (double)count;
-                dou = Math.Round(dou * 100);
-                SetTitle r2 = new SetTitle(setTitle);
-                this.Invoke(r2, s + dou.ToString() + "%");
+                double percent = (double)num / count;
+                percent = Math.Round(percent * 100);
+                this.Invoke(new SetTitle(setTitle), title + percent.ToString() + "%");
 
             }
         }

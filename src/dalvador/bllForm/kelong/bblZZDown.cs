@@ -14,12 +14,11 @@ namespace dalvador.bllForm.kelong
         {
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
-                string filldname = folderBrowserDialog1.SelectedPath;
                 try
                 {
                     // Built only to check the address; a malformed one throws here and is reported
                     // instead of opening the download window.
-                    Uri uri = new Uri(this.tbxUrl.Text);
+                    new Uri(this.tbxUrl.Text);
                 }
                 catch
                 {
@@ -27,7 +26,7 @@ namespace dalvador.bllForm.kelong
                     return;
                 }
                 bblOpZZDown frm = new bblOpZZDown();
-                frm.pfildname = filldname;
+                frm.pfoldername = folderBrowserDialog1.SelectedPath;
                 frm.purl = tbxUrl.Text;
                 frm.ShowDialog();
             }
