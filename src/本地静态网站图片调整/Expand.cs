@@ -109,11 +109,10 @@ namespace 本地静态网站图片调整 {
 					临时文件路径 += ".swf";
 					break;
 			}
-			System.Net.WebClient wc;
 			// An "http" prefix also matches https. Anything else is treated as a local path and
 			// copied.
 			if (文件路径.ToLower().StartsWith("http")) {
-				using (wc = new System.Net.WebClient()) {
+				using (System.Net.WebClient wc = new System.Net.WebClient()) {
 					wc.DownloadFile(文件路径, 临时文件路径);
 				}
 			} else {
@@ -271,20 +270,20 @@ namespace 本地静态网站图片调整 {
 			return 直方图;
 		}
 		public static float 计算相似度(this System.Drawing.Image o, System.Drawing.Image 对比图像) {
-			System.Collections.Generic.List<System.Drawing.Color> oc = o.获取色彩列表();
-			System.Collections.Generic.List<System.Drawing.Color> occ = 对比图像.获取色彩列表();
-			System.Collections.Generic.List<float> r = new System.Collections.Generic.List<float>();
-			for (int i = 0; i< Math.Max(oc.Count, occ.Count) ; i ++) {
+			System.Collections.Generic.List<System.Drawing.Color> 原图色彩集 = o.获取色彩列表();
+			System.Collections.Generic.List<System.Drawing.Color> 对比色彩集 = 对比图像.获取色彩列表();
+			System.Collections.Generic.List<float> 差值 = new System.Collections.Generic.List<float>();
+			for (int i = 0; i< Math.Max(原图色彩集.Count, 对比色彩集.Count) ; i ++) {
 				// The shorter list is padded with transparent black, so a size mismatch counts as
 				// a difference.
-				System.Drawing.Color occc = i< oc.Count? oc [i] : System.Drawing.Color.FromArgb(0, 0, 0, 0);
-				System.Drawing.Color occcc = i < occ.Count ? occ[i] : System.Drawing.Color.FromArgb(0, 0, 0, 0);
-				r.Add(Math.Abs(occc.A - occcc.A));
-				r.Add(Math.Abs(occc.R - occcc.R));
-				r.Add(Math.Abs(occc.G - occcc.G));
-				r.Add(Math.Abs(occc.B - occcc.B));
+				System.Drawing.Color 原图色 = i< 原图色彩集.Count? 原图色彩集 [i] : System.Drawing.Color.FromArgb(0, 0, 0, 0);
+				System.Drawing.Color 对比色 = i < 对比色彩集.Count ? 对比色彩集[i] : System.Drawing.Color.FromArgb(0, 0, 0, 0);
+				差值.Add(Math.Abs(原图色.A - 对比色.A));
+				差值.Add(Math.Abs(原图色.R - 对比色.R));
+				差值.Add(Math.Abs(原图色.G - 对比色.G));
+				差值.Add(Math.Abs(原图色.B - 对比色.B));
 			}
-			float 差 = System.Linq.Enumerable.Average(r);
+			float 差 = System.Linq.Enumerable.Average(差值);
 			if (差 != 0) {
 				// For example, an average channel difference of 51 gives 1 - 51/255 = 0.8.
 				return 1 - 差 / 255;
@@ -295,25 +294,25 @@ namespace 本地静态网站图片调整 {
 
 		//忽略颜色比例
 		private static float GetAbs(int firstNum, int secondNum) {
-			float abs = Math.Abs((float)firstNum - (float)secondNum);
+			float abs = Math.Abs((float)firstNum - secondNum);
 			// The difference is relative to the larger value, and 0 is replaced by 1 to avoid
 			// dividing by zero. For example, 30 vs 20 gives 10/30.
-			float result = Math.Max(firstNum, secondNum);
-			if (result == 0) {
-				result = 1;
+			float larger = Math.Max(firstNum, secondNum);
+			if (larger == 0) {
+				larger = 1;
 			}
-			return abs / result;
+			return abs / larger;
 		}
 		//判断相似度
-		private static float GetResult(int[] firstNum, int[] scondNum) {
+		private static float GetResult(int[] firstNum, int[] secondNum) {
 			// Histograms of different lengths score 0.
-			if (firstNum.Length != scondNum.Length) {
+			if (firstNum.Length != secondNum.Length) {
 				return 0;
 			}
 			float result = 0f;
 			int j = firstNum.Length;
 			for (int i = 0; i < j; i++) {
-				result += 1 - GetAbs(firstNum[i], scondNum[i]);
+				result += 1 - GetAbs(firstNum[i], secondNum[i]);
 				Console.WriteLine(i + "----" + result);
 			}
 			return result / j;

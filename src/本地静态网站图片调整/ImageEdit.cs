@@ -50,14 +50,11 @@ namespace 本地静态网站图片调整
 
             // Quality is passed as a long so the Quality parameter uses its 64-bit value overload;
             // 100 keeps the most detail and lower values give smaller files.
-            System.Drawing.Imaging.ImageCodecInfo ImageCodecInfo=GetEncoder(System.Drawing.Imaging.ImageFormat.Jpeg);
-            System.Drawing.Imaging.Encoder Encoder = System.Drawing.Imaging.Encoder.Quality;
-            System.Drawing.Imaging.EncoderParameters EncoderParameters = new System.Drawing.Imaging.EncoderParameters(1);
-            System.Drawing.Imaging.EncoderParameter EncoderParameter = new System.Drawing.Imaging.EncoderParameter(Encoder, 图像质量);
-            EncoderParameters.Param[0] = EncoderParameter;
+            System.Drawing.Imaging.EncoderParameters 编码参数 = new System.Drawing.Imaging.EncoderParameters(1);
+            编码参数.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 图像质量);
             // The file is written by the codec found below, so the output is JPEG whatever the
             // extension in the path.
-            图像.Save(保存文件路径, ImageCodecInfo, EncoderParameters);
+            图像.Save(保存文件路径, GetEncoder(System.Drawing.Imaging.ImageFormat.Jpeg), 编码参数);
         }
         /// <summary>
         /// 获取对应指定格式的编码器的信息
